@@ -27,8 +27,11 @@ namespace CustomProcessors
                             int vertexChannelIndex, ContentProcessorContext context)
         {
             // The base processing runs first, so geometry is read after the standard channel
-            // handling.
+            // handling. This runs once for each vertex channel; the triangles are collected on the
+            // first only, so each geometry's triangles are collected once.
             base.ProcessVertexChannel(geometry, vertexChannelIndex, context);
+            if (vertexChannelIndex != 0)
+                return;
 
             //Stores triangle points. Used to create a primitveList object. 
             List<Triangle> list = new List<Triangle>();
