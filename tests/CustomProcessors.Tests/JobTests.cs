@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Microsoft.Xna.Framework;
@@ -19,7 +20,7 @@ namespace CustomProcessors.Tests
             C = new Vector3(1, 0, 1), D = new Vector3(-1, 0, 1), E = new Vector3(0, 2, -1);
 
         //! Each triangle as its points in a fixed order, so that a winding turned on import still matches.
-        static string[] Shapes(TriangleList list)
+        static string[] Shapes(IEnumerable<Triangle> list)
         {
             return list.Select(t => string.Join(" ", new[] { t.Point1, t.Point2, t.Point3 }.Select(p => p.ToString()).OrderBy(s => s)))
                 .OrderBy(s => s).ToArray();
@@ -52,8 +53,8 @@ namespace CustomProcessors.Tests
 
             TriangleInfo info = Assert.IsType<TriangleInfo>(model.Tag);
             Assert.Equal(new[] { "Floor", "Wall" }, info.Indexes);
-            Assert.Equal(Shapes(new TriangleList(new[] { new Triangle(A, D, C), new Triangle(A, C, B) })), Shapes(info["Floor"]));
-            Assert.Equal(Shapes(new TriangleList(new[] { new Triangle(A, B, E) })), Shapes(info["Wall"]));
+            Assert.Equal(Shapes(new[] { new Triangle(A, D, C), new Triangle(A, C, B) }), Shapes(info["Floor"]));
+            Assert.Equal(Shapes(new[] { new Triangle(A, B, E) }), Shapes(info["Wall"]));
             Assert.Equal(new BoundingBox(A, C), info["Floor"].AABB);
             Assert.Equal(new Vector3(1, 1, 0), info["Wall"].OBB.HalfSize);
             foreach (ModelMeshContent mesh in model.Meshes)
