@@ -48,7 +48,7 @@ namespace CustomProcessors
         //! Where the runtime type is.
         public override string GetRuntimeType(TargetPlatform targetPlatform)
         {
-            return typeof(Model).AssemblyQualifiedName;
+            return typeof(TriangleInfo).AssemblyQualifiedName;
         }
 
 

@@ -41,7 +41,7 @@ namespace CustomProcessors
         //! Where the runtime type is.
         public override string GetRuntimeType(TargetPlatform targetPlatform)
         {
-            return typeof(Model).AssemblyQualifiedName;
+            return typeof(TriangleList).AssemblyQualifiedName;
         }
 
 

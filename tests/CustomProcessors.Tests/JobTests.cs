@@ -74,6 +74,8 @@ namespace CustomProcessors.Tests
             Assert.Equal(info.Indexes, loaded.Indexes);
             foreach (string name in info.Indexes)
                 AssertSameList(info[name], loaded[name]);
+            // In an array the element reader is named from the writer's runtime type.
+            AssertSameList(info["Wall"], RoundTrip<TriangleInfo[]>(new[] { info })[0]["Wall"]);
         }
 
         [Fact]
@@ -84,6 +86,7 @@ namespace CustomProcessors.Tests
             AssertSameList(list, RoundTrip<TriangleList>(list));
             TriangleList empty = new TriangleList(new Triangle[0]);
             AssertSameList(empty, RoundTrip<TriangleList>(empty));
+            AssertSameList(list, RoundTrip<TriangleList[]>(new[] { list })[0]);
         }
 
         static void AssertSameList(TriangleList expected, TriangleList actual)
