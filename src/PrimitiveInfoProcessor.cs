@@ -46,9 +46,7 @@ namespace CustomProcessors
                 Vector3 pos3 = geometry.Vertices.Positions[geometry.Indices[i + 2]];
 
                 //Put them in a list of triangles. 
-                Triangle triangle = new Triangle(pos1, pos2, pos3);
-
-                list.Add(triangle);
+                list.Add(new Triangle(pos1, pos2, pos3));
             }
 
             //And add the stuff to our primitive holding object.

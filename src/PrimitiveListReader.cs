@@ -32,15 +32,12 @@ namespace CustomProcessors
 
             // The arguments are evaluated left to right, so min is read before max, matching the
             // write order.
-            BoundingBox AABB = new BoundingBox(input.ReadVector3(), input.ReadVector3());
-            ret.AABB = AABB;
+            ret.AABB = new BoundingBox(input.ReadVector3(), input.ReadVector3());
 
-            BoundingSphere BSph = new BoundingSphere(input.ReadVector3(), input.ReadSingle());
-            ret.BSph = BSph;
+            ret.BSph = new BoundingSphere(input.ReadVector3(), input.ReadSingle());
 
             // Only the half size is stored; the other CollisionBox members stay at their defaults.
-            CollisionBox OBB = new CollisionBox() { HalfSize = input.ReadVector3() };
-            ret.OBB = OBB;
+            ret.OBB = new CollisionBox() { HalfSize = input.ReadVector3() };
             
             return ret;
         }
