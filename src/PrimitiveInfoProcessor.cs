@@ -64,15 +64,15 @@ namespace CustomProcessors
             ModelContent ret = base.Process(input, context);
             
             //Iterate the meshes of the model.
-            foreach (string str in m_Info.Indexes)
+            foreach (string name in m_Info.Indexes)
             {
                 foreach (ModelMeshContent meshContent in ret.Meshes)
                 {
                     // The names must match exactly, ordinal and case-sensitive, for a mesh to
                     // receive its entry as its Tag.
-                    if (string.Compare(str, meshContent.Name) == 0)
+                    if (string.Compare(name, meshContent.Name) == 0)
                     {
-                        meshContent.Tag = m_Info[str]; //And add the object to it.
+                        meshContent.Tag = m_Info[name]; //And add the object to it.
                     }
                 }
             }

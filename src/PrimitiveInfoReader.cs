@@ -24,7 +24,7 @@ namespace CustomProcessors
                 ret = new TriangleInfo();
 
             int amountOfInfoHolders = input.ReadInt32();
-            for (int per = 0; per < amountOfInfoHolders; per++)
+            for (int holder = 0; holder < amountOfInfoHolders; holder++)
             {
                 string indexString = input.ReadString();
 
