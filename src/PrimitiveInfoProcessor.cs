@@ -33,7 +33,7 @@ namespace CustomProcessors
             if (vertexChannelIndex != 0)
                 return;
 
-            //Stores triangle points. Used to create a primitveList object. 
+            //Stores triangle points. Used to create a primitiveList object. 
             List<Triangle> list = new List<Triangle>();
 
             // Indices are read in groups of three as a triangle list. Any leftover indices are
@@ -68,7 +68,7 @@ namespace CustomProcessors
             {
                 foreach (ModelMeshContent meshContent in ret.Meshes)
                 {
-                    // The names must match exactly, ordinal and case-sensitive, for a mesh to
+                    // The names must match exactly, case included, for a mesh to
                     // receive its entry as its Tag.
                     if (string.Compare(name, meshContent.Name) == 0)
                     {
